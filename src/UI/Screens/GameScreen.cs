@@ -159,6 +159,7 @@ namespace Game.Scripts.UI.Screens
             playerCredits = PlayerData.Instance.Credits;
 
             InitializeButtons();
+            InitializeTimedBonus();
             InitializePlayerCards();
             ResetCards();
             ResetDealButton();
@@ -280,6 +281,13 @@ namespace Game.Scripts.UI.Screens
                 GameObject dealText = UnityUtils.FindChildByName(dealElement, "Text");
                 dealButtonText = dealText.GetComponent<Text>();
                 dealButtonText.text = "DEAL";
+
+                //BONUS BUTTON
+                GameObject bonusElement = UnityUtils.FindChildByName(uiElement, UI_BONUS_BUTTON);
+                if (bonusElement != null)
+                {
+                    new GenericButton(bonusElement).Intialize(OnBonusPressed, "HOLD_BUTTON");
+                }
 
                 //OPTIONS BUTTON
                 GameObject optionsElement = UnityUtils.FindChildByName(uiElement, UI_OPTIONS_BUTTON);
@@ -743,12 +751,6 @@ namespace Game.Scripts.UI.Screens
             {
                 return;
             }
-            // This check runs in both button states. A draw is also blocked if the remaining
-            // credits fall below the current bet.
-            if (playerCredits < playerBet)
-            {
-                return;
-            }
             // The same button deals and draws. dealButtonState is switched only after the flip
             // sequence in FlipPlayerCards completes.
             switch (dealButtonState)
@@ -758,6 +760,12 @@ namespace Game.Scripts.UI.Screens
                     // The button stays in the DEAL state until the first flip finishes. This stops
                     // a second deal from charging again during that window.
                     if (cardsInPlay)
+                    {
+                        return;
+                    }
+
+                    // Only the deal costs the bet, so only the deal needs the credits for it.
+                    if (playerCredits < playerBet)
                     {
                         return;
                     }
