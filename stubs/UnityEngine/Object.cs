@@ -19,9 +19,8 @@ namespace UnityEngine
         {
             if (obj is GameObject gameObject)
             {
-                gameObject.transform.parent = null;
-                Engine.Roots.Remove(gameObject);
                 gameObject.MarkDestroyed();
+                gameObject.transform.parent = null;
             }
         }
 
