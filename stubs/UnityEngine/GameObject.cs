@@ -59,8 +59,6 @@ namespace UnityEngine
             return component;
         }
 
-        internal IEnumerable<Component> Components { get { return components; } }
-
         internal void Attach(Component component)
         {
             component.gameObject = this;

@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.UI;
 using Game.Scripts.Audio;
 using Game.Scripts.Helpers;
@@ -29,10 +30,11 @@ namespace Game.Scripts.UI.Screens
         {
             base.OnLoaded();
 
-            soundButton = new ToggleButton(GetElement(UI_SOUND_BUTTON));
+            GameObject soundElement = GetElement(UI_SOUND_BUTTON);
+            soundButton = new ToggleButton(soundElement);
             soundButton.Toggle(PlayerPrefHelper.Instance.GetSoundFXPreference());
             soundButton.Intialize(OnSoundPressed, "HOLD_BUTTON");
-            soundText = GetElement(UI_SOUND_BUTTON).GetComponent<Text>();
+            soundText = soundElement.GetComponent<Text>();
             UpdateSoundText();
 
             closeButton = new GenericButton(GetElement(UI_CLOSE_BUTTON));
