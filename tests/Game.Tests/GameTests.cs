@@ -198,11 +198,12 @@ namespace Game.Tests
             Click("Watch Ad");
             Assert.Equal("CREDITS: 115", TextOf("Player Credits"));
             Click("Close");
+            Assert.True(Engine.Click("Bonus"));
 
             Click("Menu");
-            Assert.Equal(115, SavedCredits());
+            Assert.Equal(130, SavedCredits());
             Click("Play");
-            Assert.Equal("CREDITS: 115", TextOf("Player Credits"));
+            Assert.Equal("CREDITS: 130", TextOf("Player Credits"));
 
             Click("Sound Icon");
             Engine.TakePrinted();

@@ -144,6 +144,9 @@ namespace Game.Scripts.UI.Screens
         //Immediate player credits availble
         int playerCredits;
 
+        //Credits won but not yet counted up into playerCredits
+        int uncountedCredits;
+
         public GameScreen() : base(PREFAB_PATH) { }
 
         public override string ScreenName { get { return "GameScreen"; } }
@@ -186,8 +189,7 @@ namespace Game.Scripts.UI.Screens
 
         public override void Close(object modalResult)
         {
-            // Credits are saved before closing. The value saved is whatever has been counted so
-            // far.
+            // Credits are saved before closing, including any still being counted up.
             SavePlayerCredits();
             base.Close(modalResult);
 
@@ -387,6 +389,7 @@ namespace Game.Scripts.UI.Screens
                 {
                     float waitTime = WINNINGS_ADD_CREDIT_DELAY_TIME;
                     var initialCredits = playerCredits;
+                    uncountedCredits += winAmount;
                     // Each credit gets its own delayed coroutine, and the delays are staggered.
                     // Example: a win of 4 is added at 0.075, 0.15, 0.225 and 0.3 seconds. The loop
                     // bound comes from the saved starting value, because playerCredits changes as
@@ -397,6 +400,7 @@ namespace Game.Scripts.UI.Screens
                         {
                             //Show player new credit count
                             playerCredits++;
+                            uncountedCredits--;
                             // The next call writes the same text again. UpdatePlayerCreditsText
                             // also returns early with a warning if the text object is null.
                             playerCreditsText.text = "CREDITS: " + playerCredits.ToString();
@@ -821,14 +825,15 @@ namespace Game.Scripts.UI.Screens
             }
 
             // A positive addValue is saved on top of the current credits without changing
-            // playerCredits. Zero or a negative value saves the current count.
+            // playerCredits. Zero or a negative value saves the current count with the credits
+            // still to be counted up.
             if (addValue > 0)
             {
                 playerPrefs.SetInt("playerCredits", playerCredits + addValue);
             }
             else
             {
-                playerPrefs.SetInt("playerCredits", playerCredits);
+                playerPrefs.SetInt("playerCredits", playerCredits + uncountedCredits);
             }
         }
         
@@ -1031,7 +1036,7 @@ namespace Game.Scripts.UI.Screens
                     UpdatePlayerCredits(playerBet, winnings);
 
                     //Save locally to PlayerPrefs
-                    SavePlayerCredits(winnings);
+                    SavePlayerCredits();
                 });
             }
         }
