@@ -527,7 +527,7 @@ namespace Game.Scripts.UI.Screens
             if (doShow)
             {
                 rowHighlight.SetActive(true);
-                rowHighlight.transform.localPosition = new Vector3(rowHighlight.transform.localPosition.x, (float)yPosition, rowHighlight.transform.localPosition.z);
+                rowHighlight.transform.localPosition = new Vector3(rowHighlight.transform.localPosition.x, yPosition, rowHighlight.transform.localPosition.z);
             }
         }
 
