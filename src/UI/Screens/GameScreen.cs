@@ -1239,12 +1239,12 @@ namespace Game.Scripts.UI.Screens
         /// <summary>
         /// Hide/Show the bet max text
         /// </summary>
-        /// <param name="torf"></param>
-        private void ShowBetMaxText(bool torf)
+        /// <param name="show"></param>
+        private void ShowBetMaxText(bool show)
         {
             if (betMaxText != null)
             {
-                betMaxText.SetActive(torf);
+                betMaxText.SetActive(show);
             }
         }
     }
