@@ -1033,7 +1033,7 @@ namespace Game.Scripts.UI.Screens
                     }
 
                     //Release the hand so the player can bet again
-                    UpdatePlayerCredits(playerBet, winnings);
+                    ReleaseHand();
 
                     //Save locally to PlayerPrefs
                     SavePlayerCredits();
@@ -1041,7 +1041,7 @@ namespace Game.Scripts.UI.Screens
             }
         }
 
-        private void UpdatePlayerCredits(int betAmount, int count)
+        private void ReleaseHand()
         {
             cardsInPlay = false;
             isDealingCards = false;
