@@ -1092,10 +1092,10 @@ namespace Game.Scripts.UI.Screens
                 {
                     if (!cardGameObjects[i].ShowHold)
                     {
-                        //UPDATE: the card at index i in master hand StaticCard array
+                        //Update the card at index i in the PlayerHand array
                         poker.GetNextCard(i);
 
-                        //UPDATE: the UI representation of the card
+                        //Update the UI representation of the card
                         cardGameObjects[i].ShowCardValue(poker.PlayerHand[i]);
                     }
                 }
