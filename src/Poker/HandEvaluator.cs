@@ -167,13 +167,13 @@ namespace Game.Scripts.Poker
                 hasFlush = true;
             }
 
-            foreach (var card in handByValue)
+            foreach (var valueGroup in handByValue)
             {
-                if (card.Value.Count == 2)
+                if (valueGroup.Value.Count == 2)
                 {
                     // The key is a value name, so it is parsed back to its number. JACK, QUEEN and
                     // KING are 11 to 13 and pass the test; ACE is 1 and needs its own check.
-                    if ((int)Enum.Parse(typeof(Card.Value), card.Key, true) >= (int)Card.Value.JACK || card.Key == Card.Value.ACE.ToString())
+                    if ((int)Enum.Parse(typeof(Card.Value), valueGroup.Key, true) >= (int)Card.Value.JACK || valueGroup.Key == Card.Value.ACE.ToString())
                     {
                         hasJackPair = true;
                     }
@@ -181,11 +181,11 @@ namespace Game.Scripts.Poker
                     hasPair = true;
                     pairCount++;
                 }
-                if (card.Value.Count == 3)
+                if (valueGroup.Value.Count == 3)
                 {
                     hasThreeOfAKind = true;
                 }
-                if (card.Value.Count == 4)
+                if (valueGroup.Value.Count == 4)
                 {
                     hasFourOfAKind = true;
                 }
